@@ -16,9 +16,9 @@ partial class MainClass {
             list [名前] = null;
             try {
                 var アセ = System.Reflection.Assembly.Load ((byte[])rm.GetObject (名前));
-                // Stored under the loaded assembly's own full name, which may differ from the
-                // requested name; the null entry for the requested name is then kept.
-                list [アセ.FullName] = アセ;
+                // Stored under the requested name and under the loaded assembly's own full name,
+                // which may differ from it.
+                list [名前] = list [アセ.FullName] = アセ;
             } catch {
             }
         }
