@@ -1,5 +1,5 @@
 partial class MainClass {
-    static Produire.ScriptEngine se = null;
+    static Produire.ScriptEngine engine = null;
     public static System.Collections.Generic.Dictionary<string, System.Reflection.Assembly> list = new System.Collections.Generic.Dictionary<string, System.Reflection.Assembly> ();
     static System.Resources.ResourceManager rm = new System.Resources.ResourceManager ("KeyKnowledge.PApplication", typeof(MainClass).Assembly);
     
@@ -95,8 +95,7 @@ partial class MainClass {
         // Must be set before the engine is constructed so that messages go through the Windows
         // Forms notifier.
         Produire.ScriptEngine.SetMessageNotifierName ("Produire.CoreLibrary.WinFormMessageNotifier, Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11");
-        se = new Produire.ScriptEngine ();
-        var engine = se;
+        engine = new Produire.ScriptEngine ();
         engine.ApplicationArguments = a;
         engine.SetDreamer ();
         engine.SetInvokeControl ();
