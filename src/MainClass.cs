@@ -9,16 +9,16 @@ partial class MainClass {
     /// load resolves to null, and later requests for it return null at once instead of retrying or
     /// recursing.
     /// </summary>
-    static System.Reflection.Assembly Resolve (object a, System.ResolveEventArgs b)
+    static System.Reflection.Assembly Resolve (object sender, System.ResolveEventArgs args)
     {
-        string 名前 = b.Name;
+        string 名前 = args.Name;
         if (!list.ContainsKey (名前)) {
             list [名前] = null;
             try {
-                var アセ = System.Reflection.Assembly.Load ((byte[])rm.GetObject (名前));
+                var アセンブリ = System.Reflection.Assembly.Load ((byte[])rm.GetObject (名前));
                 // Stored under the requested name and under the loaded assembly's own full name,
                 // which may differ from it.
-                list [名前] = list [アセ.FullName] = アセ;
+                list [名前] = list [アセンブリ.FullName] = アセンブリ;
             } catch {
             }
         }
