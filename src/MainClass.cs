@@ -60,16 +60,16 @@ partial class MainClass {
     }
     
     [System.STAThread]
-    public static void Main (string[] a)
+    public static void Main (string[] args)
     {
         System.Windows.Forms.Application.EnableVisualStyles ();
         System.Windows.Forms.Application.SetCompatibleTextRenderingDefault (false);
         Produire.RuntimeHelper.InitApp ();
         var m = new MainClass ();
-        m.RunCode (a);
+        m.RunCode (args);
     }
     
-    internal void RunCode (string[] a)
+    internal void RunCode (string[] args)
     {
         // The framework may return a replaced dictionary, so the field is reassigned before the
         // fixed-name lookups below.
@@ -96,7 +96,7 @@ partial class MainClass {
         // Forms notifier.
         Produire.ScriptEngine.SetMessageNotifierName ("Produire.CoreLibrary.WinFormMessageNotifier, Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11");
         engine = new Produire.ScriptEngine ();
-        engine.ApplicationArguments = a;
+        engine.ApplicationArguments = args;
         engine.SetDreamer ();
         engine.SetInvokeControl ();
         engine.LoadAppResource ("KeyKnowledge.PApplication");
