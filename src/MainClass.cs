@@ -77,19 +77,19 @@ partial class MainClass {
         // From here on the framework's own loading replaces this resolver.
         System.AppDomain.CurrentDomain.AssemblyResolve -= Resolve;
         Produire.TypeModel.PluginManager.LoadBaseLibrary ();
-        var m = new Produire.TypeModel.PluginManager ();
+        var plugins = new Produire.TypeModel.PluginManager ();
         // Registered in the same order as in the static constructor, host and core first, then
         // controls and the data libraries.
-        m.LoadAsStandard (list ["utopiat.Host, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "utopiat.Host.dll");
-        m.LoadAsStandard (list ["Produire.Core, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Core.dll");
-        m.LoadAsStandard (list ["utopiat.Control, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "utopiat.Control.dll");
-        m.LoadAsStandard (list ["Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.WinControl.dll");
-        m.LoadAsStandard (list ["Produire.CoreLibrary, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.CoreLibrary.dll");
-        m.LoadAsStandard (list ["Produire.File, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.File.dll");
-        m.LoadAsStandard (list ["Produire.Crypto, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Crypto.dll");
-        m.LoadAsStandard (list ["Produire.Data, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Data.dll");
-        m.LoadAsStandard (list ["Produire.Data.Base, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Data.Base.dll");
-        m.LoadAsStandard (list ["Produire.Data.Grid, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Data.Grid.dll");
+        plugins.LoadAsStandard (list ["utopiat.Host, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "utopiat.Host.dll");
+        plugins.LoadAsStandard (list ["Produire.Core, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Core.dll");
+        plugins.LoadAsStandard (list ["utopiat.Control, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "utopiat.Control.dll");
+        plugins.LoadAsStandard (list ["Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.WinControl.dll");
+        plugins.LoadAsStandard (list ["Produire.CoreLibrary, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.CoreLibrary.dll");
+        plugins.LoadAsStandard (list ["Produire.File, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.File.dll");
+        plugins.LoadAsStandard (list ["Produire.Crypto, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Crypto.dll");
+        plugins.LoadAsStandard (list ["Produire.Data, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Data.dll");
+        plugins.LoadAsStandard (list ["Produire.Data.Base, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Data.Base.dll");
+        plugins.LoadAsStandard (list ["Produire.Data.Grid, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Data.Grid.dll");
         
         var asm = System.Reflection.Assembly.GetEntryAssembly ();
         // Must be set before the engine is constructed so that messages go through the Windows
@@ -114,6 +114,6 @@ partial class MainClass {
             "データ暗号化.rdrx",
             "共有機能.rdrx",
         });
-        engine.Run (src, m);
+        engine.Run (src, plugins);
     }
 }
