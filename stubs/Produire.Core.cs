@@ -38,7 +38,6 @@ namespace Produire {
 
         public void LoadAppResource (string name)
         {
-            new System.Resources.ResourceManager (name, Assembly.GetEntryAssembly ()).GetResourceSet (System.Globalization.CultureInfo.InvariantCulture, true, false);
         }
 
         /// <summary>Opens the first screen as the main window, titled by its script.</summary>
@@ -51,8 +50,6 @@ namespace Produire {
 
 namespace Produire.TypeModel {
     public class PluginManager {
-        Dictionary<string, Assembly> standard = new Dictionary<string, Assembly> ();
-
         class NameAndVersion : IEqualityComparer<string> {
             static string Key (string name)
             {
@@ -88,7 +85,6 @@ namespace Produire.TypeModel {
 
         public void LoadAsStandard (Assembly library, string fileName)
         {
-            standard [fileName] = library;
         }
     }
 }
